@@ -28,8 +28,8 @@ public class EvilWeaponScript : Enemy
 
     public override void ReciveDamage(PlayerHelper player)
     {
-        player.DestroyTime(0.5f);
         base.ReciveDamage(player);
+        player.DestroyTime(0.5f);
     }
 
     public void Start_Evil_Weapoon()

@@ -38,8 +38,7 @@ public class FinishGame : MonoBehaviour
             Achive.SetAchiv("YOUR_ACHIEVEMENT_ID_PASS_2", 1);
             Achive.SetAchiv("YOUR_ACHIEVEMENT_ID_PASS_3", 1);
         }
-        // Unlocks the next level, but it overwrites passed with open.
-        if (gp.Level < gp.MaxLevelInGlav)
+        if (gp.Level < gp.MaxLevelInGlav && PlayerPrefs.GetString(gp.PLoad + (gp.Level + 1)) != gp.Prefs.passed.ToString())
         {
             PlayerPrefs.SetString(gp.PLoad + (gp.Level + 1), gp.Prefs.open.ToString());
         }
