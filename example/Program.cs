@@ -22,8 +22,8 @@ public static class Program
     {
         Engine.BuildScene = Scenes.Build;
         SceneManager.LoadSceneAsync("Start");
-        Engine.Step();
-        Console.WriteLine("Загрузка...");
+        Host.RunUntil(() => GameObject.Find("Progress") != null && Read("Progress") == "100");
+        Console.WriteLine("Загрузка " + Read("Progress") + "%");
         Host.RunUntil(() => GameObject.Find("MenuManager") != null);
         Engine.Step();
         Console.WriteLine("Меню: RAM " + Read("RAM") + ", смертей " + Read("AllDead") + ", место " + Read("Place"));

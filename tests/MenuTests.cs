@@ -218,14 +218,17 @@ public class MenuTests : GameTest
         var menu = Find<MenuManager>();
         Achive.SetAchiv("steps", 1);
         Achive.SetAchiv("unlock", 1);
+        Achive.SetAchiv("done");
         Host.Run(0.1f);
         Assert.False(PlayerPrefs.HasKey("steps"));
+        Assert.False(PlayerPrefs.HasKey("done"));
 
         menu.ClickGPS();
         Engine.Step();
         Achive.SetAchiv("steps", 2);
         Achive.SetAchiv("steps", 3);
         Achive.SetAchiv("unlock");
+        Achive.SetAchiv("done");
         Host.Run(0.1f);
         Assert.Equal(5, PlayerPrefs.GetInt("steps"));
         Assert.Equal(-1, PlayerPrefs.GetInt("unlock"));
@@ -234,6 +237,7 @@ public class MenuTests : GameTest
         Host.Run(0.3f);
         Assert.False(PlayerPrefs.HasKey("steps"));
         Assert.False(PlayerPrefs.HasKey("unlock"));
+        Assert.False(PlayerPrefs.HasKey("done"));
         string shown = Printed(menu.GetAchievements);
         Assert.Contains("Achievement steps: 6 steps", shown);
         Assert.Contains("Achievement unlock: unlocked", shown);
