@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part that scripts don't do: contacts between objects and frames run until
@@ -37,6 +38,11 @@ public static class Host
             Engine.Step();
         }
     }
+
+    /// <summary>
+    /// What the player reads on the named text.
+    /// </summary>
+    public static string Read(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     public static void Run(float seconds)
     {

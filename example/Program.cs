@@ -10,8 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    static string Read(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
     static void LoadUntil(string scene)
     {
         Host.RunUntil(() => SceneManager.GetActiveScene().name == scene);
@@ -22,29 +20,29 @@ public static class Program
     {
         Engine.BuildScene = Scenes.Build;
         SceneManager.LoadSceneAsync("Start");
-        Host.RunUntil(() => GameObject.Find("Progress") != null && Read("Progress") == "100");
-        Console.WriteLine("Загрузка " + Read("Progress") + "%");
+        Host.RunUntil(() => GameObject.Find("Progress") != null && Host.Read("Progress") == "100");
+        Console.WriteLine("Загрузка " + Host.Read("Progress") + "%");
         Host.RunUntil(() => GameObject.Find("MenuManager") != null);
         Engine.Step();
-        Console.WriteLine("Меню: RAM " + Read("RAM") + ", смертей " + Read("AllDead") + ", место " + Read("Place"));
-        Console.WriteLine(Read("HeaderGPGS") + " [" + Read("TextButtonConnectGPGS") + "]");
+        Console.WriteLine("Меню: RAM " + Host.Read("RAM") + ", смертей " + Host.Read("AllDead") + ", место " + Host.Read("Place"));
+        Console.WriteLine(Host.Read("HeaderGPGS") + " [" + Host.Read("TextButtonConnectGPGS") + "]");
 
         var menu = Object.FindObjectOfType<MenuManager>();
         var field = GameObject.Find("PromoCode").GetComponent<InputField>();
         field.text = "Gx4-78J-ENA";
         menu.CheckPromoCode(field);
         Engine.Step();
-        Console.WriteLine(menu.ResultPromo.text + " RAM " + Read("RAM"));
+        Console.WriteLine(menu.ResultPromo.text + " RAM " + Host.Read("RAM"));
 
         Object.FindObjectsOfType<ButtonLevelStory>().First(b => b.txtLevel == "1").LoadScene();
         LoadUntil("Level_1");
-        Console.WriteLine(Read("LevelName"));
+        Console.WriteLine(Host.Read("LevelName"));
 
         Object.FindObjectOfType<StartGame>().Game();
         Engine.Step();
         Engine.Step();
         var helper = Object.FindObjectOfType<GameHelper>();
-        Console.WriteLine(Read("Hint"));
+        Console.WriteLine(Host.Read("Hint"));
 
         Engine.Hold(KeyCode.RightArrow);
         Engine.Hold(KeyCode.Space);
@@ -55,7 +53,7 @@ public static class Program
 
         Host.Touch(GameObject.Find("Spike"), helper.Player.gameObject);
         Engine.Step();
-        Console.WriteLine("Смерть на шипах: " + Read("Deaths"));
+        Console.WriteLine("Смерть на шипах: " + Host.Read("Deaths"));
 
         PlayerHelper dead = helper.Player;
         Host.RunUntil(() => helper.Player != dead);
@@ -63,10 +61,10 @@ public static class Program
 
         Host.Touch(GameObject.Find("Finish"), helper.Player.gameObject);
         Engine.Step();
-        Console.WriteLine(Read("FinishText") + " RAM " + Read("FinishRAM"));
+        Console.WriteLine(Host.Read("FinishText") + " RAM " + Host.Read("FinishRAM"));
 
         Object.FindObjectOfType<FinishGame>().LoadNext();
         LoadUntil("Level_2");
-        Console.WriteLine(Read("LevelName"));
+        Console.WriteLine(Host.Read("LevelName"));
     }
 }

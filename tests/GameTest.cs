@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -52,8 +51,6 @@ public abstract class GameTest
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
     protected static GameObject Named(string name) => GameObject.Find(name);
-
-    protected static string Read(string name) => Named(name).GetComponent<Text>().text;
 
     /// <summary>A scene object with a collider, a sprite and the script, as a level would hold it.</summary>
     protected static T Place<T>(string name, bool trigger = true) where T : Component

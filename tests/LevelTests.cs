@@ -18,7 +18,7 @@ public class LevelTests : GameTest
         Load("Level_3");
 
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal("Уровень 3", Read("LevelName"));
+        Assert.Equal("Уровень 3", Host.Read("LevelName"));
         Assert.False(Find<StartGame>().nextLevel.activeSelf);
         Assert.Null(Find<PlayerHelper>());
         Find<StartGame>().Game();
@@ -29,7 +29,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(0, 1.25f, 0), player.transform.position);
         Assert.False(Named("StartPosition").GetComponent<Animator>().GetBool("Play"));
         Assert.Equal(player._type, player.GetComponent<Animator>().GetInteger("Player"));
-        Assert.Equal("Добро пожаловать! У тебя 1 попытка", Read("Hint"));
+        Assert.Equal("Добро пожаловать! У тебя 1 попытка", Host.Read("Hint"));
 
         player.transform.position = new Vector3(100, 50, 0);
         Host.Run(1);
@@ -221,7 +221,7 @@ public class LevelTests : GameTest
 
         Host.Touch(Spike, player.gameObject);
         Engine.Step();
-        Assert.Equal("x1", Read("Deaths"));
+        Assert.Equal("x1", Host.Read("Deaths"));
         Assert.Equal(1, PlayerPrefs.GetInt("AllDead"));
         Assert.Equal(1, PlayerPrefs.GetInt("DeadInGameSession"));
         Assert.Equal(1, PlayerPrefs.GetInt("ACHIEVEMENT_ID_2"));
@@ -406,7 +406,7 @@ public class LevelTests : GameTest
 
         Host.Touch(help.gameObject, player.gameObject);
         Engine.Step();
-        Assert.Equal("Прыгай!", Read("Hint"));
+        Assert.Equal("Прыгай!", Host.Read("Hint"));
         Host.Run(2.1f);
         Assert.Null(Named("HintPanel"));
     }
@@ -419,8 +419,8 @@ public class LevelTests : GameTest
         Assert.False(player.gameObject.activeSelf);
         Engine.Step();
 
-        Assert.Equal("Уровень 1 пройден с новым рекордом (0)", Read("FinishText"));
-        Assert.Equal("x 60", Read("FinishRAM"));
+        Assert.Equal("Уровень 1 пройден с новым рекордом (0)", Host.Read("FinishText"));
+        Assert.Equal("x 60", Host.Read("FinishRAM"));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Find<Finish>().SR.enabled);
         Assert.Equal(60, PlayerPrefs.GetInt("RAM"));
@@ -432,7 +432,7 @@ public class LevelTests : GameTest
         Find<FinishGame>().LoadNext();
         Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level_2");
         Engine.Step();
-        Assert.Equal("Уровень 2", Read("LevelName"));
+        Assert.Equal("Уровень 2", Host.Read("LevelName"));
     }
 
     [Fact]
@@ -449,8 +449,8 @@ public class LevelTests : GameTest
         Host.Touch(Named("Finish"), player.gameObject);
         Engine.Step();
 
-        Assert.Equal("Уровень 1 пройден! Статистика не записана (использование премиум зелий)", Read("FinishText"));
-        Assert.Equal("x 0", Read("FinishRAM"));
+        Assert.Equal("Уровень 1 пройден! Статистика не записана (использование премиум зелий)", Host.Read("FinishText"));
+        Assert.Equal("x 0", Host.Read("FinishRAM"));
         Assert.Equal(0, PlayerPrefs.GetInt("RAM"));
         Assert.Equal(5, PlayerPrefs.GetInt("Statistic_Player_1"));
         Assert.Equal("passed", PlayerPrefs.GetString("Level_2"));
@@ -480,7 +480,7 @@ public class LevelTests : GameTest
         Load("Level_1");
         Find<StartGame>().SkipLevel();
 
-        Assert.Equal("Уровень пройден", Read("FinishText"));
+        Assert.Equal("Уровень пройден", Host.Read("FinishText"));
         Assert.False(Find<FinishGame>().ButtonAds.activeSelf);
         Assert.Equal("passed", PlayerPrefs.GetString("Level_1"));
         Assert.Equal("open", PlayerPrefs.GetString("Level_2"));
@@ -490,9 +490,9 @@ public class LevelTests : GameTest
         Host.Touch(Named("Finish"), player.gameObject);
         Engine.Step();
         Find<FinishGame>().ShowAds();
-        Assert.Equal("RAM x 120", Read("FinishRAM"));
+        Assert.Equal("RAM x 120", Host.Read("FinishRAM"));
         Assert.Equal(220, PlayerPrefs.GetInt("RAM"));
-        Assert.EndsWith("\nНаграда увеличена!", Read("FinishText"));
+        Assert.EndsWith("\nНаграда увеличена!", Host.Read("FinishText"));
     }
 
     [Fact]
@@ -516,8 +516,8 @@ public class LevelTests : GameTest
         Host.Touch(Spike, player.gameObject);
         Engine.Step();
 
-        Assert.DoesNotContain("Добро пожаловать", Read("Hint"));
-        Assert.NotEqual(string.Empty, Read("Hint"));
+        Assert.DoesNotContain("Добро пожаловать", Host.Read("Hint"));
+        Assert.NotEqual(string.Empty, Host.Read("Hint"));
         Assert.False(PlayerPrefs.HasKey("ACHIEVEMENT_ID_5"));
         Host.Run(2.1f);
         Host.Touch(Spike, Helper.Player.gameObject);
@@ -535,7 +535,7 @@ public class LevelTests : GameTest
         Host.Touch(Spike, player.gameObject);
         Engine.Step();
 
-        Assert.StartsWith("Добро пожаловать", Read("Hint"));
+        Assert.StartsWith("Добро пожаловать", Host.Read("Hint"));
         Host.Run(2.1f);
         Host.Touch(Spike, Helper.Player.gameObject);
         Assert.False(PlayerPrefs.HasKey("ACHIEVEMENT_ID_5"));
@@ -548,13 +548,13 @@ public class LevelTests : GameTest
         Play();
         Host.Run(0.6f);
 
-        Assert.Matches(@"^(4|5)\d : 50$", Read("FPS"));
-        Assert.Equal("x0", Read("Deaths"));
-        Assert.Equal("2", Read("BottleCount"));
+        Assert.Matches(@"^(4|5)\d : 50$", Host.Read("FPS"));
+        Assert.Equal("x0", Host.Read("Deaths"));
+        Assert.Equal("2", Host.Read("BottleCount"));
         Assert.True(Helper.SpritePoison.interactable);
         Helper.TypeBottle = 1;
         Engine.Step();
-        Assert.Equal("0", Read("BottleCount"));
+        Assert.Equal("0", Host.Read("BottleCount"));
         Assert.False(Helper.SpritePoison.interactable);
     }
 
@@ -571,7 +571,7 @@ public class LevelTests : GameTest
         Assert.Null(Named("Sheet"));
 
         Load("Menu");
-        Assert.Equal("Глава 1 (1/5)", Read("SheetName"));
+        Assert.Equal("Глава 1 (1/5)", Host.Read("SheetName"));
         Play();
         sheet = Place<Sheet>("Sheet");
         sheet.Glava = 1;

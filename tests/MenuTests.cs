@@ -18,11 +18,11 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("DeadInGameSession", 9);
         Load("Start");
         Image line = Find<StartScene>().Line;
-        Host.RunUntil(() => Read("Progress") != string.Empty);
+        Host.RunUntil(() => Host.Read("Progress") != string.Empty);
 
         Assert.True(line.fillAmount >= 1);
         Engine.Step();
-        Assert.Equal("50", Read("Progress"));
+        Assert.Equal("50", Host.Read("Progress"));
         Assert.False(PlayerPrefs.HasKey("Old"));
         Assert.Equal(1, PlayerPrefs.GetInt("BurningKnight"));
         Assert.Equal(100, PlayerPrefs.GetInt("RAM"));
@@ -54,11 +54,11 @@ public class MenuTests : GameTest
         Load("Menu");
         var menu = Find<MenuManager>();
 
-        Assert.Equal("5", Read("RAM"));
-        Assert.Equal("3", Read("AllDead"));
-        Assert.Equal("-", Read("Place"));
-        Assert.Equal("Google Play Games Services отключены", Read("HeaderGPGS"));
-        Assert.Equal("Подключить", Read("TextButtonConnectGPGS"));
+        Assert.Equal("5", Host.Read("RAM"));
+        Assert.Equal("3", Host.Read("AllDead"));
+        Assert.Equal("-", Host.Read("Place"));
+        Assert.Equal("Google Play Games Services отключены", Host.Read("HeaderGPGS"));
+        Assert.Equal("Подключить", Host.Read("TextButtonConnectGPGS"));
         Assert.False(menu.ButtonLider.interactable);
         Assert.False(menu.ButtonAds.gameObject.activeSelf);
 
@@ -96,9 +96,9 @@ public class MenuTests : GameTest
 
         buttons[1].LoadScene();
         Assert.True(Named("LoadingScreen").activeSelf);
-        Assert.Equal("0", Read("LoadingText"));
+        Assert.Equal("0", Host.Read("LoadingText"));
         Engine.Step();
-        Assert.Equal("49", Read("LoadingText"));
+        Assert.Equal("49", Host.Read("LoadingText"));
         Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level_2");
         Assert.Equal(2, gp.Level);
     }
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("RAM"));
         Assert.Equal(5, PlayerPrefs.GetInt("Bottle_2"));
         Assert.Equal(2UL, PlayGamesPlatform.Instance.EventCounts[GPGSIds.event_2]);
-        Assert.Equal("50", Read("Price"));
+        Assert.Equal("50", Host.Read("Price"));
     }
 
     [Fact]
@@ -194,20 +194,20 @@ public class MenuTests : GameTest
         menu.ClickGPS();
         Host.Run(0.2f);
 
-        Assert.Equal("Google Play Games Services подключены", Read("HeaderGPGS"));
-        Assert.Equal("Отключить", Read("TextButtonConnectGPGS"));
+        Assert.Equal("Google Play Games Services подключены", Host.Read("HeaderGPGS"));
+        Assert.Equal("Отключить", Host.Read("TextButtonConnectGPGS"));
         Assert.True(menu.ButtonAchiv.interactable);
         Achive.SetLider(Achive.Levels[0], 3);
         menu.UpdateLider();
         Host.Run(0.1f);
-        Assert.Equal("1", Read("Place"));
+        Assert.Equal("1", Host.Read("Place"));
         Assert.Equal("x3(?:?)", menu.ListButtonLevel[0].Lider.text);
         Assert.Equal("x3(?:?)", menu.ListButtonLevel[0].World.text);
         Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID: 4", Printed(menu.GetLeaderboard));
 
         menu.ClickGPS();
         Engine.Step();
-        Assert.Equal("Подключить", Read("TextButtonConnectGPGS"));
+        Assert.Equal("Подключить", Host.Read("TextButtonConnectGPGS"));
         Assert.Equal("", Printed(menu.GetLeaderboard));
     }
 
@@ -258,14 +258,14 @@ public class MenuTests : GameTest
         Assert.True(gp.Sound);
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.RenlaFen.TryGpG", Printed(menu.LikeGame));
         Assert.Contains("Quit", Printed(menu.ExitGame));
-        Assert.Equal("Глава 1 (2/5)", Read("SheetName"));
+        Assert.Equal("Глава 1 (2/5)", Host.Read("SheetName"));
         Assert.False(sheet.Open.interactable);
         sheet.Story = true;
         Engine.Step();
         Assert.True(sheet.Open.interactable);
         sheet.ClickOpen();
-        Assert.Equal("Глава 1", Read("SheetHead"));
-        Assert.Equal("Первая глава", Read("SheetText"));
+        Assert.Equal("Глава 1", Host.Read("SheetHead"));
+        Assert.Equal("Первая глава", Host.Read("SheetText"));
 
         Sprite[] icons = Find<IconPreview>().icons;
         Assert.Equal(icons, Object.FindObjectsOfType<Image>().Select(i => i.sprite).Where(icons.Contains));
@@ -277,7 +277,7 @@ public class MenuTests : GameTest
         for (int i = 1; i <= 5; i++) PlayerPrefs.SetInt("Sheet_1_" + i, 1);
         Load("Menu");
 
-        Assert.Equal("Глава 1 (5/5)", Read("SheetName"));
+        Assert.Equal("Глава 1 (5/5)", Host.Read("SheetName"));
         Assert.True(Find<SheetButton>().Open.interactable);
     }
 }
