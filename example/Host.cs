@@ -10,13 +10,17 @@ public static class Host
 {
     /// <summary>
     /// Delivers a contact to both objects, as Unity's physics would: a trigger when either collider
-    /// is one, else a collision. phase is "Enter", "Stay" or "Exit".
+    /// is one, else a collision, and nothing when either collider is off or either object inactive.
+    /// phase is "Enter", "Stay" or "Exit".
     /// </summary>
     public static void Touch(GameObject a, GameObject b, string phase = "Enter")
     {
+        if (!Live(a) || !Live(b)) return;
         Contact(a, b, phase);
         Contact(b, a, phase);
     }
+
+    static bool Live(GameObject g) => g.activeInHierarchy && g.GetComponent<Collider2D>().enabled;
 
     static void Contact(GameObject to, GameObject other, string phase)
     {

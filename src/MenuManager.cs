@@ -45,6 +45,13 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
         PurchaseManager.PurchaseFailed += PurchaseFailed;
     }
 
+    private void OnDestroy()
+    {
+        PurchaseManager.OnPurchaseNonConsumable -= OnPurchaseNonConsumable;
+        PurchaseManager.OnPurchaseConsumable -= OnPurchaseConsumable;
+        PurchaseManager.PurchaseFailed -= PurchaseFailed;
+    }
+
     void PurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         Debug.Log("Покупка не удалась");
@@ -153,6 +160,7 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
 
     public void PlayGame()
     {
+        gp.Level = 1;
         FindObjectOfType<LoadLevel>().LoadScene("Level_1");
     }
 

@@ -148,10 +148,15 @@ public class LevelTests : GameTest
         Assert.False(dropper.GetComponent<Collider2D>().enabled);
         Assert.Equal(released, noAnim.rg.constraints);
         Assert.True(trap.left.useMotor && trap.right.useMotor);
+        target.constraints = RigidbodyConstraints2D.FreezePosition;
+        Host.Touch(button.gameObject, player.gameObject);
+        Assert.Equal(RigidbodyConstraints2D.FreezePosition, target.constraints);
         Host.Run(1.05f);
         Assert.False(block.gameObject.activeSelf);
         Assert.False(animSpike.GetComponent<Animator>().GetBool("damage"));
         Assert.False(animBlock.target.activeSelf);
+        Host.Touch(animBlock.target, player.gameObject);
+        Assert.True(player.isPlayer);
         Host.Run(1);
         Assert.True(animSpike.GetComponent<Animator>().GetBool("damage"));
         Assert.True(animBlock.target.activeSelf);

@@ -101,6 +101,12 @@ public class MenuTests : GameTest
         Assert.Equal("49", Host.Read("LoadingText"));
         Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level_2");
         Assert.Equal(2, gp.Level);
+
+        Load("Menu");
+        Find<MenuManager>().PlayGame();
+        Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level_1");
+        Engine.Step();
+        Assert.Equal("Уровень 1", Host.Read("LevelName"));
     }
 
     [Fact]
@@ -173,6 +179,8 @@ public class MenuTests : GameTest
     public void PaidPurchasesGiveGoldAndTurnAdsOff()
     {
         Assert.Contains("Неизвестная ошибка при проверке состояния покупки", Printed(() => Load("Menu")));
+        Load("Level_1");
+        Load("Menu");
         UnityPurchasing.TestPays = true;
         var store = Find<PurchaseManager>();
         store.BuyProduct("gold");

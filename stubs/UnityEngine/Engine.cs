@@ -191,10 +191,15 @@ namespace UnityEngine
             if (target is Component c)
             {
                 c.gameObject.components.Remove(c);
+                if (c.awoken) Call(c, "OnDestroy");
                 return;
             }
             var g = (GameObject)target;
-            foreach (Component part in g.components) part.destroyed = true;
+            foreach (Component part in g.components.ToArray())
+            {
+                part.destroyed = true;
+                if (part.awoken) Call(part, "OnDestroy");
+            }
             foreach (Transform child in g.transform.children.ToArray()) Kill(child.gameObject);
             g.transform.Attach(null);
             objects.Remove(g);
