@@ -71,14 +71,12 @@ public class ButtonLevelStory : MonoBehaviour
                 PlayerPrefs.SetInt(textLider, int.Parse(stingg));
                 float ot = 0;
                 long alll = 0;
-                // The loop runs up to ApproximateCount, which may exceed the number of entries
-                // actually returned, up to 1000. The average is integer division of the summed
-                // values.
-                for (ulong i = 0; i < data.ApproximateCount; i++)
+                // The average is integer division of the summed values of the entries returned.
+                for (ulong i = 0; i < (ulong)data.Scores.Length; i++)
                 {
                     alll += data.Scores[i].value;
                 }
-                ot = (ulong)alll / data.ApproximateCount;
+                ot = (ulong)alll / (ulong)data.Scores.Length;
                 PlayerPrefs.SetInt(textWorld, (int)ot);
             });
     }
@@ -102,11 +100,11 @@ public class ButtonLevelStory : MonoBehaviour
                 PlayerPrefs.SetInt(textLider + "Time", int.Parse(stingg));
                 float ot = 0;
                 long alll = 0;
-                for (ulong i = 0; i < data.ApproximateCount; i++)
+                for (ulong i = 0; i < (ulong)data.Scores.Length; i++)
                 {
                     alll += data.Scores[i].value;
                 }
-                ot = (ulong)alll / data.ApproximateCount;
+                ot = (ulong)alll / (ulong)data.Scores.Length;
                 PlayerPrefs.SetInt(textWorld + "Time", (int)ot);
             });
     }

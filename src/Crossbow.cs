@@ -59,7 +59,7 @@ public class Crossbow : Enemy
             {
                 // An arrow stuck in the player is dropped from the pool, so shots can run out.
                 arrows.RemoveAt(j);
-                break;
+                j--;
             }
         }
 

@@ -245,6 +245,7 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate((bool success) =>
         {
+            localUser = success;
             UpdateAchive();
         });
     }
@@ -293,7 +294,7 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
         }
         catch
         {
-
+            print("Неизвестная ошибка при обновлении таблицы лидеров");
         }
     }
 

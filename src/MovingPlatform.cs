@@ -14,14 +14,14 @@ public class MovingPlatform : MonoBehaviour
     private int i;
     void Start()
     {
-       if (AllPos.Length == 0) return;
+       if (AllPos.Length < 2) return;
        startPos = AllPos[i];
        endPos = AllPos[i+1];
     }
 
     void Update()
     {
-        if (AllPos.Length == 0) return;
+        if (AllPos.Length < 2) return;
         if (StartMove)
         {
             Move(startPos, endPos);
@@ -32,7 +32,7 @@ public class MovingPlatform : MonoBehaviour
                 startPos = endPos;
                 if (i <= AllPos.Length - 1) { i++; StartMove = !StartMove; }
                 if (i != AllPos.Length - 1) endPos = AllPos[i + 1];
-                else { i = 0; endPos = AllPos[i + 1]; }
+                else { i = -1; endPos = AllPos[i + 1]; }
             }
            
         }

@@ -13,7 +13,7 @@ public class Teleport : MonoBehaviour
     private Vector3 newRot = new Vector3(0f, 0f, 0f);
     public void Start()
     {
-        if (spriteNewPos == null) Destroy(gameObject);
+        if (spriteNewPos == null) { Destroy(gameObject); return; }
         spriteParent.color = Color.clear;
         spriteNewPos.color = Color.clear;
         spriteNewPos.GetComponent<Collider2D>().enabled = false;

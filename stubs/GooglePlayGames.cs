@@ -1,6 +1,6 @@
 // Stand-in for Google Play Games Services: sign-in, leaderboards, achievements and events for one
-// local player, kept in memory. Like the real service it answers on a later frame, never inside the
-// call; signed out, it answers false or with no data.
+// local player, kept in memory, among other players' scores that a test sets. Like the real service
+// it answers on a later frame, never inside the call; signed out, it answers false or with no data.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +35,9 @@ namespace GooglePlayGames
         /// <summary>Each event's count, as the service keeps it.</summary>
         public readonly Dictionary<string, ulong> EventCounts = new Dictionary<string, ulong>();
 
+        /// <summary>Other players' scores, on every leaderboard.</summary>
+        public readonly List<long> OtherScores = new List<long>();
+
         public static PlayGamesPlatform Instance => instance ?? (instance = new PlayGamesPlatform());
 
         internal static void Reset() => instance = null;
@@ -52,7 +55,7 @@ namespace GooglePlayGames
         public void Authenticate(Action<bool> callback) => Engine.Later(() =>
         {
             authenticated = true;
-            Engine.Later(() => callback(true));
+            callback(true);
         });
 
         public void SignOut() => authenticated = false;
@@ -86,9 +89,10 @@ namespace GooglePlayGames
             var data = new LeaderboardScoreData();
             if (authenticated && boards.TryGetValue(leaderboardId, out long best))
             {
-                data.PlayerScore = new Score { value = best, rank = 1 };
-                data.Scores = new[] { data.PlayerScore };
-                data.ApproximateCount = 1;
+                long[] all = OtherScores.Append(best).OrderBy(v => v).ToArray();
+                data.PlayerScore = new Score { value = best, rank = Array.IndexOf(all, best) + 1 };
+                data.Scores = all.Take(rowCount).Select((v, i) => (IScore)new Score { value = v, rank = i + 1 }).ToArray();
+                data.ApproximateCount = (ulong)all.Length;
             }
             callback(data);
         });

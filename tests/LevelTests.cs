@@ -387,6 +387,8 @@ public class LevelTests : GameTest
         Assert.Null(player.transform.parent);
         Host.Run(0.7f);
         Assert.True(platform.transform.localPosition.y > 0);
+        Host.Run(1.3f);
+        Assert.True(platform.transform.localPosition.x < 3);
 
         Host.Touch(button.gameObject, player.gameObject, "Stay");
         Host.Run(0.4f);

@@ -212,6 +212,11 @@ public class MenuTests : GameTest
         Assert.Equal("x3(?:?)", menu.ListButtonLevel[0].Lider.text);
         Assert.Equal("x3(?:?)", menu.ListButtonLevel[0].World.text);
         Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID: 4", Printed(menu.GetLeaderboard));
+        PlayGamesPlatform.Instance.OtherScores.AddRange(Enumerable.Repeat(1000L, 1000));
+        Achive.SetLider(Achive.LevelsTime[0], 2000);
+        menu.UpdateLider();
+        Host.Run(0.1f);
+        Assert.Equal("x999(0:1)", menu.ListButtonLevel[0].World.text);
 
         menu.ClickGPS();
         Engine.Step();
