@@ -172,10 +172,10 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
     public void ShowAds()
     {
         print("Показ рекламы на монеты");
-        if (Appodeal.isLoaded(128))
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
             gp.typeAds = 3;
-            Appodeal.show(128);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
     }
 
