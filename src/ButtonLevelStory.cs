@@ -65,19 +65,16 @@ public class ButtonLevelStory : MonoBehaviour
             {
                 if (data.Scores == null || data.Scores.Length == 0)
                     return;
-                string stingg = data.Scores[0].formattedValue;
                 // The top entry's formatted text is parsed as an int, so this expects a plain
                 // number format.
-                PlayerPrefs.SetInt(textLider, int.Parse(stingg));
-                float ot = 0;
-                long alll = 0;
+                PlayerPrefs.SetInt(textLider, int.Parse(data.Scores[0].formattedValue));
+                long sum = 0;
                 // The average is integer division of the summed values of the entries returned.
-                for (ulong i = 0; i < (ulong)data.Scores.Length; i++)
+                for (int i = 0; i < data.Scores.Length; i++)
                 {
-                    alll += data.Scores[i].value;
+                    sum += data.Scores[i].value;
                 }
-                ot = (ulong)alll / (ulong)data.Scores.Length;
-                PlayerPrefs.SetInt(textWorld, (int)ot);
+                PlayerPrefs.SetInt(textWorld, (int)(sum / data.Scores.Length));
             });
     }
     private void UpdateDataTime()
@@ -95,17 +92,14 @@ public class ButtonLevelStory : MonoBehaviour
             {
                 if (data.Scores == null || data.Scores.Length == 0)
                     return;
-                string stingg = data.Scores[0].formattedValue;
                 // Time stats are stored under the same keys with a "Time" suffix, in milliseconds.
-                PlayerPrefs.SetInt(textLider + "Time", int.Parse(stingg));
-                float ot = 0;
-                long alll = 0;
-                for (ulong i = 0; i < (ulong)data.Scores.Length; i++)
+                PlayerPrefs.SetInt(textLider + "Time", int.Parse(data.Scores[0].formattedValue));
+                long sum = 0;
+                for (int i = 0; i < data.Scores.Length; i++)
                 {
-                    alll += data.Scores[i].value;
+                    sum += data.Scores[i].value;
                 }
-                ot = (ulong)alll / (ulong)data.Scores.Length;
-                PlayerPrefs.SetInt(textWorld + "Time", (int)ot);
+                PlayerPrefs.SetInt(textWorld + "Time", (int)(sum / data.Scores.Length));
             });
     }
 
@@ -142,10 +136,10 @@ public class ButtonLevelStory : MonoBehaviour
         World.text = PlayerPrefs.HasKey(textWorld) ? "x" + PlayerPrefs.GetInt(textWorld).ToString() + WtimeText : "-";
         Player.text = PlayerPrefs.HasKey(textPlayer) ? "x" + PlayerPrefs.GetInt(textPlayer).ToString() + PtimeText : "-";
 
-        string pBool = PlayerPrefs.GetString(gp.PLoad + txtLevel);
+        string levelState = PlayerPrefs.GetString(gp.PLoad + txtLevel);
         // Level 1 is always playable; the others need an "open" or "passed" state saved under
         // "Level_N".
-        button.interactable = pBool == gp.Prefs.open.ToString() || pBool == gp.Prefs.passed.ToString() || txtLevel == "1";
+        button.interactable = levelState == gp.Prefs.open.ToString() || levelState == gp.Prefs.passed.ToString() || txtLevel == "1";
         // A missing personal score counts as 100, so the sprite changes only once the player's
         // saved deaths are at most the leader's.
         if (PlayerPrefs.GetInt(textPlayer, 100) <= PlayerPrefs.GetInt(textLider))
