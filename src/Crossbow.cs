@@ -26,12 +26,12 @@ public class Crossbow : Enemy
         // The pool is built once; its size is MaxArrow and arrows are parented to the crossbow.
         for (int i = 0; i < MaxArrow; i++)
         {
-            GameObject obj1 = Instantiate(prefabArrow, transform);
-            Arrow arrow = obj1.GetComponent<Arrow>();
+            GameObject arrowObject = Instantiate(prefabArrow, transform);
+            Arrow arrow = arrowObject.GetComponent<Arrow>();
             arrow.flySpeed = speedArrow;
             arrow.MaxDist = MaxDist;
             arrows.Add(arrow);
-            obj1.SetActive(false);
+            arrowObject.SetActive(false);
         }
 
         yield return new WaitForSeconds(time);

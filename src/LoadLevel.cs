@@ -26,8 +26,8 @@ public class LoadLevel : MonoBehaviour
         while (!operation.isDone)
         {
             var progress = operation.progress / .9f;
-            float temp = (progress * 100f) - 1f;
-            TextLoading.text = string.Format("{0:0}",temp > 0 ? temp : 0);
+            float percent = (progress * 100f) - 1f;
+            TextLoading.text = string.Format("{0:0}",percent > 0 ? percent : 0);
             yield return null;
         }
     }

@@ -88,10 +88,9 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
 
         for (int i = 0; i < Levels; i++)
         {
-            GameObject Temp = Instantiate(PrefabButtonLevel, ParentButtonLevel);
-            ButtonLevelStory S = Temp.GetComponent<ButtonLevelStory>();
-            S.txtLevel = (i + 1).ToString();
-            ListButtonLevel.Add(S);
+            ButtonLevelStory buttonLevel = Instantiate(PrefabButtonLevel, ParentButtonLevel).GetComponent<ButtonLevelStory>();
+            buttonLevel.txtLevel = (i + 1).ToString();
+            ListButtonLevel.Add(buttonLevel);
         }
 
         localUser = PlayGamesPlatform.Instance.localUser.authenticated;
@@ -216,8 +215,7 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
     #region Promocode
     public void CheckPromoCode(InputField field)
     {
-        string StatusCode = PromoCode.CheckPromoCode(field);
-        ResultPromo.text = StatusCode;
+        ResultPromo.text = PromoCode.CheckPromoCode(field);
     }
     #endregion
 
@@ -324,9 +322,9 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
                     if (storedAchiv > 0) //Если осталось какое то действие
                     {
                         //Добавляем к общей ачивке простых
-                        PlayGamesPlatform.Instance.IncrementAchievement(id, storedAchiv, (bool soccess) =>
+                        PlayGamesPlatform.Instance.IncrementAchievement(id, storedAchiv, (bool success) =>
                         {
-                            if (soccess)
+                            if (success)
                             {
                                 PlayerPrefs.DeleteKey(id);
                             }
@@ -337,9 +335,9 @@ public class MenuManager : MonoBehaviour, IRewardedVideoAdListener
                         if (storedAchiv == -1)
                         {
                             //Разблокируем онечтвенную ачивку
-                            Social.ReportProgress(item.id, 100, (bool soccess) =>
+                            Social.ReportProgress(item.id, 100, (bool success) =>
                             {
-                                if (soccess)
+                                if (success)
                                 {
                                     PlayerPrefs.DeleteKey(item.id);
                                 }

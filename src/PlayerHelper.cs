@@ -47,10 +47,10 @@ public class PlayerHelper : MonoBehaviour
 
         while (_time > 0 && GodMod && isPlayer)
         {
-            GameObject temp = Instantiate(prefabText, parent);
-            temp.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -1f);
-            temp.GetComponent<PuddleTextForPlayer>().txt = _time.ToString();
-            temp.GetComponent<TextMesh>().color = Color.yellow;
+            GameObject countdown = Instantiate(prefabText, parent);
+            countdown.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -1f);
+            countdown.GetComponent<PuddleTextForPlayer>().txt = _time.ToString();
+            countdown.GetComponent<TextMesh>().color = Color.yellow;
             _time--;
             yield return new WaitForSeconds(1f);
         }
@@ -103,9 +103,9 @@ public class PlayerHelper : MonoBehaviour
 
         while (_time > 0 && isPlayer && isPuddle)
         {
-            GameObject temp = Instantiate(prefabText, parent);
-            temp.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -1f);
-            temp.GetComponent<PuddleTextForPlayer>().txt = _time.ToString();
+            GameObject countdown = Instantiate(prefabText, parent);
+            countdown.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -1f);
+            countdown.GetComponent<PuddleTextForPlayer>().txt = _time.ToString();
             _time--;
             yield return new WaitForSeconds(1f);
         }

@@ -25,7 +25,6 @@ public class PressButton : MonoBehaviour
 
     public void OnTriggerExit2D(Collider2D collision)
     {
-        PlayerHelper playerHelper = collision.GetComponent<PlayerHelper>();
         press = false;
     }
 

@@ -14,7 +14,7 @@ public class StartScene : MonoBehaviour
     public GameObject image;
     public Text text;
     public Text Debags;
-    private float temp;
+    private float percent;
     private bool start;
     private bool auth;
     string appKey = "YOUR_APPODEAL_APP_KEY";
@@ -68,8 +68,8 @@ public class StartScene : MonoBehaviour
         while (!operation.isDone)
         {
             var progress = operation.progress / .9f;
-            temp = progress * 100f;
-            text.text = string.Format("{0:0}", temp);
+            percent = progress * 100f;
+            text.text = string.Format("{0:0}", percent);
             yield return null;
         }
     }
