@@ -37,7 +37,7 @@ public class DeadPlayer : MonoBehaviour
     {
         if (player.isPlayer)
         {
-            player.Die(0);
+            player.Die(ModeDead.Base);
         }
         // Any PlayerHelper body, live or dead, is removed after 2 seconds.
         player.DestroyTime(2);
